@@ -131,8 +131,8 @@ namespace WpfSingagePlayer06
         }
 
         /// <summary>
-        /// The text is refreshed in both branches, so it is already current whenever the option is
-        /// switched on. PadLeft gives a three-digit group, for example 3 becomes "003".
+        /// With the option off the box is only hidden, so it keeps the identity line for group 0.
+        /// PadLeft gives a three-digit group, for example 3 becomes "003".
         /// </summary>
         public void showmedialevel()
         {
@@ -144,7 +144,6 @@ namespace WpfSingagePlayer06
             else
             {
                 this.txtComputerName.Visibility = Visibility.Hidden;
-                this.txtComputerName.Text = ".. Movie group: " + moviecounter.ToString().PadLeft(3, '0') + ")  ";
             }
         }
         /// <summary>
@@ -1161,7 +1160,8 @@ namespace WpfSingagePlayer06
         }
         private void btnCameraInitialize_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-
+            CleanUpUSBCamera();
+            ConnectUSBCamera();
         }
         private void CaptureScreen()
         {

@@ -147,24 +147,26 @@ namespace WpfSingagePlayer06
             }
         }
         /// <summary>
-        /// A failed house video sets the group back to 0, so the cycle counts from the start again.
+        /// A failed house video sets the group back to 0 and plays the house video again, so the
+        /// cycle counts from the start again.
         /// </summary>
         private void media01_MediaFailed(object sender, ExceptionRoutedEventArgs e)
         {
             var id = e.ToString();
             moviecounter = 0;
-            media01.MediaEnded += media01_MediaEnded;
+            media01.Source = new Uri("TempPlayingMedia1.wmv", UriKind.Relative); media01.Play();
             
         }
         /// <summary>
-        /// A failed house video sets the group back to 0, so the cycle counts from the start again.
+        /// A failed house video sets the group back to 0 and plays the house video again, so the
+        /// cycle counts from the start again.
         /// </summary>
         private void media01_MediaFailed_1(object sender, ExceptionRoutedEventArgs e)
         {
 
             var id = e.ToString();
             moviecounter = 0;
-            media01.MediaEnded += media01_MediaEnded;
+            media01.Source = new Uri("TempPlayingMedia1.wmv", UriKind.Relative); media01.Play();
             
         }
 
@@ -547,6 +549,9 @@ namespace WpfSingagePlayer06
         {
             _videoViewerWpf.Stop();
 
+            if (_webCamera == null)
+                return;
+
             _webCamera.Stop();
             _webCamera.Dispose();
 
@@ -554,6 +559,7 @@ namespace WpfSingagePlayer06
             _connector.Disconnect(_detector, _provider);
 
             _detector.Stop();
+            _webCamera = null;
         }
         /// <summary>
         /// The viewer is stopped even when no camera was found. The camera and pipeline are
@@ -1117,6 +1123,7 @@ namespace WpfSingagePlayer06
         }
         private void media02_MediaFailed(object sender, ExceptionRoutedEventArgs e)
         {
+            media02_MediaEnded(sender, e);
         }
 
         /// <summary>

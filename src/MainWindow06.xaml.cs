@@ -152,10 +152,8 @@ namespace WpfSingagePlayer06
         /// </summary>
         private void media01_MediaFailed(object sender, ExceptionRoutedEventArgs e)
         {
-            var id = e.ToString();
             moviecounter = 0;
             media01.Source = new Uri("TempPlayingMedia1.wmv", UriKind.Relative); media01.Play();
-            
         }
         /// <summary>
         /// A failed house video sets the group back to 0 and plays the house video again, so the
@@ -163,11 +161,8 @@ namespace WpfSingagePlayer06
         /// </summary>
         private void media01_MediaFailed_1(object sender, ExceptionRoutedEventArgs e)
         {
-
-            var id = e.ToString();
             moviecounter = 0;
             media01.Source = new Uri("TempPlayingMedia1.wmv", UriKind.Relative); media01.Play();
-            
         }
 
 
@@ -200,7 +195,7 @@ namespace WpfSingagePlayer06
 
             // At 0.2 opacity the identity line stays faint over the video.
             txtComputerName.Opacity = 0.2;
-            txtComputerName.Text = ".. Cyvito: " + this.computername.ToString() + "  " + moviecounter.ToString().PadLeft(3, '0') + ")  ";
+            txtComputerName.Text = ".. Cyvito: " + this.computername + "  " + moviecounter.ToString().PadLeft(3, '0') + ")  ";
 
             oriscreenwidth = SystemParameters.PrimaryScreenWidth;
             oriscreenheight = SystemParameters.PrimaryScreenHeight;
@@ -350,7 +345,7 @@ namespace WpfSingagePlayer06
                 opacity_slider.Opacity = 0;
             });
 
-            media02.Volume = 0; ;
+            media02.Volume = 0;
 
             // While an advert is playing, more motion events return here, so they never restart or
             // stack adverts.
@@ -444,23 +439,18 @@ namespace WpfSingagePlayer06
             // GetValue returns null when the value or key is absent. The null is turned into an
             // empty string below.
             var val = (string)Microsoft.Win32.Registry.GetValue(key, "srvcomment", null);
-            string description = "";
-
-            description = (val ?? "").Trim(); ;
+            string description = (val ?? "").Trim();
 
             IPAddress[] ipAddress_ = Dns.GetHostAddresses(Dns.GetHostName());
             foreach (var address in ipAddress_)
             {
-                
-                    // Only IPv4 addresses are added to the description. IPv6 entries are skipped.
-                    if (address.AddressFamily == AddressFamily.InterNetwork)
-                    {
-                        Console.WriteLine("IP address : " + address);
-                    var ipaddress07 = "   IP: " + address.ToString();
-                    description += ipaddress07.ToString();
+                // Only IPv4 addresses are added to the description. IPv6 entries are skipped.
+                if (address.AddressFamily == AddressFamily.InterNetwork)
+                {
+                    Console.WriteLine("IP address : " + address);
+                    description += "   IP: " + address;
                     description = description.Trim();
-                    }
-
+                }
             }
 
             // When the description is empty, computerDescription is empty rather than an empty
@@ -471,7 +461,7 @@ namespace WpfSingagePlayer06
             }
             else
             {
-                this.computerDescription = "  Description: (" + description.ToString() + ")   ";
+                this.computerDescription = "  Description: (" + description + ")   ";
             }
         }
 
@@ -616,8 +606,7 @@ namespace WpfSingagePlayer06
             _detector.MotionColor = MotionColor.Red;
             _detector.MotionDetection += detector_MotionDetection;
 
-            var getSensitivity = _detector.PixelIntensitySensitivy;
-            PixelAmountSensitivy.Value = (int)getSensitivity;
+            PixelAmountSensitivy.Value = _detector.PixelIntensitySensitivy;
 
             _detector.Start();
 
@@ -691,11 +680,8 @@ namespace WpfSingagePlayer06
             oriscreenheight = SystemParameters.PrimaryScreenHeight;
 
 
-            double h = mainWindow.Height;
-            double w = mainWindow.Width;
-
-            this.media01.Height = h;
-            this.media01.Width = w;
+            this.media01.Height = mainWindow.Height;
+            this.media01.Width = mainWindow.Width;
         }
         public byte[] data1;
         public byte[] data2;

@@ -431,9 +431,9 @@ namespace WpfSingagePlayer06
             try {
                 version = "   Version: (" + System.Deployment.Application.ApplicationDeployment.CurrentDeployment.CurrentVersion.ToString() + ")";
             }
-            catch (System.Deployment.Application.InvalidDeploymentException aaa)
+            catch (System.Deployment.Application.InvalidDeploymentException ex)
             {
-                version = " ( No version )" + aaa.ToString();
+                version = " ( No version )" + ex.ToString();
             }
             string key = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Services\lanmanserver\parameters";
             // GetValue returns null when the value or key is absent. The null is turned into an
@@ -441,8 +441,8 @@ namespace WpfSingagePlayer06
             var val = (string)Microsoft.Win32.Registry.GetValue(key, "srvcomment", null);
             string description = (val ?? "").Trim();
 
-            IPAddress[] ipAddress_ = Dns.GetHostAddresses(Dns.GetHostName());
-            foreach (var address in ipAddress_)
+            IPAddress[] ipAddresses = Dns.GetHostAddresses(Dns.GetHostName());
+            foreach (var address in ipAddresses)
             {
                 // Only IPv4 addresses are added to the description. IPv6 entries are skipped.
                 if (address.AddressFamily == AddressFamily.InterNetwork)

@@ -91,38 +91,38 @@ namespace WpfSingagePlayer06
                 if (!this.PlayingPaid)
                     txtComputerName.Visibility = Visibility.Visible;
             }
-            else if ((moviecounter == 1))
+            else if (moviecounter == 1)
             {
                 this.showmedialevel();
 
                 media01.Source = new Uri("TempPlayingMedia1.wmv", UriKind.Relative); media01.Play();
             }
-            else if ((moviecounter == 2))
+            else if (moviecounter == 2)
             {
                 this.showmedialevel();
                 media01.Source = new Uri("PaidMedia01.wmv", UriKind.Relative); media01.Play();
             }
-            else if ((moviecounter == 3))
+            else if (moviecounter == 3)
             {
                 this.showmedialevel();
                 media01.Source = new Uri("TempPlayingMedia1.wmv", UriKind.Relative); media01.Play();
             }
-            else if ((moviecounter == 4))
+            else if (moviecounter == 4)
             {
                 this.showmedialevel();
                 media01.Source = new Uri("TempPlayingMedia1.wmv", UriKind.Relative); media01.Play();
             }
-            else if ((moviecounter == 5))
+            else if (moviecounter == 5)
             {
                 this.showmedialevel();
                 media01.Source = new Uri("TempPlayingMedia1.wmv", UriKind.Relative); media01.Play();
             }
-            else if ((moviecounter == 6))
+            else if (moviecounter == 6)
             {
                 this.showmedialevel();
                 media01.Source = new Uri("TempPlayingMedia1.wmv", UriKind.Relative); media01.Play();
             }
-            else if ((moviecounter == 7))
+            else if (moviecounter == 7)
             {
                 this.showmedialevel();
                 media01.Source = new Uri("PaidMedia02.wmv", UriKind.Relative); 
@@ -349,19 +349,19 @@ namespace WpfSingagePlayer06
 
             // While an advert is playing, more motion events return here, so they never restart or
             // stack adverts.
-            if ((PlayingPaid == true))
+            if (PlayingPaid == true)
             {
                 return;
             }
 
             // currentPaidVideo ranges 0..4. After the fourth advert it is 4, and the next call
             // resets it to 0. The play order is PaidMedia01, 02, 03, then 01 again.
-            if ((currentPaidVideo > 3))
+            if (currentPaidVideo > 3)
             {
                 currentPaidVideo = 0;
             }
 
-            if ((PaidPlayed == false))
+            if (PaidPlayed == false)
             {
                 // Records the house group that was showing when the advert started.
                 currentLocalVideo = moviecounter;
@@ -371,7 +371,7 @@ namespace WpfSingagePlayer06
 
 
                 // Each branch counts the play under its slot number 0..3 through TrackPlay.
-                if ((currentPaidVideo == 0))
+                if (currentPaidVideo == 0)
                 {
                     media02.Source = new Uri("PaidMedia01.wmv", UriKind.Relative);
                     CurrentPaidVideoURI = media01.Source;
@@ -379,10 +379,10 @@ namespace WpfSingagePlayer06
 
                     PaidPlayed = true;
                     PlayingPaid = true;
-                    currentPaidVideo = (currentPaidVideo + 1);
+                    currentPaidVideo = currentPaidVideo + 1;
                     TrackPlay(0);
                 }
-                else if ((currentPaidVideo == 1))
+                else if (currentPaidVideo == 1)
                 {
                     media02.Source = new Uri("PaidMedia02.wmv", UriKind.Relative);
 
@@ -390,27 +390,27 @@ namespace WpfSingagePlayer06
                     media02.Play();
                     PaidPlayed = true;
                     PlayingPaid = true;
-                    currentPaidVideo = (currentPaidVideo + 1);
+                    currentPaidVideo = currentPaidVideo + 1;
                     TrackPlay(1);
                 }
-                else if ((currentPaidVideo == 2))
+                else if (currentPaidVideo == 2)
                 {
                     media02.Source = new Uri("PaidMedia03.wmv", UriKind.Relative);
                     CurrentPaidVideoURI = media01.Source;
                     media02.Play();
                     PaidPlayed = true;
                     PlayingPaid = true;
-                    currentPaidVideo = (currentPaidVideo + 1);
+                    currentPaidVideo = currentPaidVideo + 1;
                     TrackPlay(2);
                 }
-                else if ((currentPaidVideo == 3))
+                else if (currentPaidVideo == 3)
                 {
                     media02.Source = new Uri("PaidMedia01.wmv", UriKind.Relative);
                     CurrentPaidVideoURI = media01.Source;
                     media02.Play();
                     PaidPlayed = true;
                     PlayingPaid = true;
-                    currentPaidVideo = (currentPaidVideo + 1);
+                    currentPaidVideo = currentPaidVideo + 1;
                     TrackPlay(3);
                 }
                 else
@@ -471,23 +471,23 @@ namespace WpfSingagePlayer06
         /// </summary>
         private void TrackPlay(int Played)
         {
-            if ((Played == 0))
+            if (Played == 0)
             {
-                ad0 = (ad0 + 1);
+                ad0 = ad0 + 1;
 
 
             }
-            if ((Played == 1))
+            if (Played == 1)
             {
-                ad1 = (ad1 + 1);
+                ad1 = ad1 + 1;
             }
-            if ((Played == 2))
+            if (Played == 2)
             {
-                ad2 = (ad2 + 1);
+                ad2 = ad2 + 1;
             }
-            if ((Played == 3))
+            if (Played == 3)
             {
-                ad3 = (ad3 + 1);
+                ad3 = ad3 + 1;
             }
             // Raising Click on btnStats reuses its handler to redraw the counters.
             this.btnStats.RaiseEvent(new RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
@@ -497,10 +497,10 @@ namespace WpfSingagePlayer06
         {
             // Slots are shown 1-based: ad0 appears as "Ad-1".
             lsbStats.Items.Clear();
-            lsbStats.Items.Add(("Ad-1 " + ad0.ToString()));
-            lsbStats.Items.Add(("Ad-2 " + ad1.ToString()));
-            lsbStats.Items.Add(("Ad-3 " + ad2.ToString()));
-            lsbStats.Items.Add(("Ad-4 " + ad3.ToString()));
+            lsbStats.Items.Add("Ad-1 " + ad0.ToString());
+            lsbStats.Items.Add("Ad-2 " + ad1.ToString());
+            lsbStats.Items.Add("Ad-3 " + ad2.ToString());
+            lsbStats.Items.Add("Ad-4 " + ad3.ToString());
         }
 
         private void btnStats_Click_1(object sender, RoutedEventArgs e)

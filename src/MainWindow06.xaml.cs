@@ -155,14 +155,9 @@ namespace WpfSingagePlayer06
             moviecounter = 0;
             media01.Source = new Uri("TempPlayingMedia1.wmv", UriKind.Relative); media01.Play();
         }
-        /// <summary>
-        /// A failed house video sets the group back to 0 and plays the house video again, so the
-        /// cycle counts from the start again.
-        /// </summary>
         private void media01_MediaFailed_1(object sender, ExceptionRoutedEventArgs e)
         {
-            moviecounter = 0;
-            media01.Source = new Uri("TempPlayingMedia1.wmv", UriKind.Relative); media01.Play();
+            media01_MediaFailed(sender, e);
         }
 
 

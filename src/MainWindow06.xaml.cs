@@ -532,23 +532,12 @@ namespace WpfSingagePlayer06
         }
         private void DisconnectUSBCamera_Click(object sender, RoutedEventArgs e)
         {
-            _videoViewerWpf.Stop();
-
-            if (_webCamera == null)
-                return;
-
-            _webCamera.Stop();
-            _webCamera.Dispose();
-
-            _connector.Disconnect(_webCamera, _detector);
-            _connector.Disconnect(_detector, _provider);
-
-            _detector.Stop();
-            _webCamera = null;
+            CleanUpUSBCamera();
         }
         /// <summary>
         /// The viewer is stopped even when no camera was found. The camera and pipeline are
-        /// released only if one was connected.
+        /// released only if one was connected, and the camera is then forgotten, so a second
+        /// clean-up releases nothing again.
         /// </summary>
         private void CleanUpUSBCamera()
         {
@@ -564,6 +553,7 @@ namespace WpfSingagePlayer06
             _connector.Disconnect(_detector, _provider);
 
             _detector.Stop();
+            _webCamera = null;
         }
         /// <summary>
         /// The viewer sits in CameraBox, which has opacity 0, so the feed is wired but not visible.
